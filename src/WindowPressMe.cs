@@ -11,6 +11,7 @@ public class PositonNameitem : MonoBehaviour
 
 	public void OpenLink()
 	{
+		Application.OpenURL(link);
 	}
 }
 

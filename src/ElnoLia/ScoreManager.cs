@@ -126,6 +126,7 @@ namespace ElnoLia
                 if(Score > 10000f)
                 {
                     ach_points = true;
+                    PlayerPrefsElite.SetBoolean(Prefs.Ach_10kpoints, true);
                     UM_GameServiceManager.Instance.UnlockAchievement(Achievments.Points10k);
                 }
             }
@@ -136,6 +137,7 @@ namespace ElnoLia
                 if(Coins > 500)
                 {
                     ach_coins = true;
+                    PlayerPrefsElite.SetBoolean(Prefs.Ach_500stars, true);
                     UM_GameServiceManager.Instance.UnlockAchievement(Achievments.Stars500);
                 }
             }
@@ -146,6 +148,7 @@ namespace ElnoLia
                 if(distance > 500f)
                 {
                     dist1 = true;
+                    PlayerPrefsElite.SetBoolean(Prefs.Ach_500km, true);
                     UM_GameServiceManager.Instance.UnlockAchievement(Achievments.Dist500);
                 }
             }
@@ -154,6 +157,7 @@ namespace ElnoLia
                 if(distance > 1000f)
                 {
                     dist2 = true;
+                    PlayerPrefsElite.SetBoolean(Prefs.Ach_1kkm, true);
                     UM_GameServiceManager.Instance.UnlockAchievement(Achievments.Dist1000);
                 }
             }
@@ -162,6 +166,7 @@ namespace ElnoLia
                 if(distance > 10000f)
                 {
                     dist3 = true;
+                    PlayerPrefsElite.SetBoolean(Prefs.Ach_10kkm, true);
                     UM_GameServiceManager.Instance.UnlockAchievement(Achievments.Dist10k);
                 }
             }
@@ -170,6 +175,7 @@ namespace ElnoLia
                 if(distance > 1000000f)
                 {
                     dist4 = true;
+                    PlayerPrefsElite.SetBoolean(Prefs.Ach_1mkm, true);
                     UM_GameServiceManager.Instance.UnlockAchievement(Achievments.Dist1m);
                 }
             }

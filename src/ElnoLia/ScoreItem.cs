@@ -1,0 +1,10 @@
+namespace ElnoLia
+{
+    public enum ScoreItem
+    {
+        Coin,
+        PowerUp,
+        Destruction,
+        MultiplierEffect
+    }
+}

@@ -1,0 +1,9 @@
+namespace ElnoLia.Shop
+{
+    public enum SkinState
+    {
+        NotReady,
+        Ready,
+        Used
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElnoLia.Track
+{
+    public class PowerUpPrefab : ElementPrefab
+    {
+        public PowerUpType Type;
+    }
+}
