@@ -396,6 +396,8 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
+        public static int sceneCountInBuildSettings { get { return Engine.scenes.Count; } }
+
         public static Scene GetActiveScene()
         {
             int i = Engine.activeScene;
