@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
     {
         PlayerPrefs.File = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".txt");
         Engine.Reset();
+        GameVariables.Shield = GameVariables.Boost = GameVariables.TurboMode = false;
         UnityEngine.Random.InitState(7);
         Host.Open();
     }

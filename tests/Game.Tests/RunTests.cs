@@ -112,7 +112,7 @@ public class RunTests : GameTest
         float speed = TrackPart.Speed;
         Meet<PowerUpPrefab>("BoostPowerUp");
         Assert.True(GameVariables.Boost);
-        Assert.Equal(speed + GameVariables.BoostSpeed, TrackPart.Speed, 2);
+        Assert.Equal(speed + GameVariables.BoostSpeed, TrackPart.Speed, 0.01f);
         Meet<PowerUpPrefab>("MagnetPowerUp");
         Assert.Equal(new[] { PowerUpType.Boost, PowerUpType.Magnet }, Score.PowerUpTimers.Select(t => t.PowerUpType));
         CoinPrefab coin = (CoinPrefab)MyPrefabPool.Take(Host.Find<TrackManager>("TrackManager").Groups[0].Tracks[0].prefabs[0].Prefab);
