@@ -41,7 +41,6 @@ namespace UnityEngine
             }
             ct.localPosition = st.localPosition;
             ct.localRotation = st.localRotation;
-            ct.localScale = st.localScale;
             map[st] = ct;
             foreach (Component c in source.components)
             {

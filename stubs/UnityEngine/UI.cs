@@ -14,7 +14,6 @@ namespace UnityEngine.Events
         private UnityAction calls;
 
         public void AddListener(UnityAction call) { calls += call; }
-        public void RemoveListener(UnityAction call) { calls -= call; }
         public void Invoke() { if (calls != null) calls(); }
     }
 

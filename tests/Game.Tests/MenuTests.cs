@@ -73,7 +73,7 @@ public class MenuTests : GameTest
     {
         Do("click PressMe");
         PressMeWindow window = Host.Find<PressMeWindow>("PressMeWindow");
-        PositonNameitem[] rows = window.NamesParent.GetComponentsInChildren<PositonNameitem>();
+        PositonNameitem[] rows = Enumerable.Range(0, window.NamesParent.childCount).Select(i => window.NamesParent.GetChild(i).GetComponent<PositonNameitem>()).ToArray();
         Assert.Equal(4, rows.Length);
         Assert.All(rows, r => Assert.Contains(r.NameText.text, window.Names));
         Assert.All(rows, r => Assert.Contains(r.PositionText.text, window.Positions));

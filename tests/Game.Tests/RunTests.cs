@@ -57,10 +57,12 @@ public class RunTests : GameTest
         Assert.Equal(-0.25f, Character.localPosition.x, 3);
         Do("swipe right", "swipe right", "swipe up", "wait 1");
         Assert.Equal(new Vector3(0.25f, 0.45f, 0), Character.localPosition);
+        Assert.False(PlayerMovement.PlayerPrefabSt.Animator.GetBool(PlayerMovement.BottomBoolHash));
         Vector3 camera = PlayerMovement.Instance.CameraMovementTransform.localPosition;
         Assert.True(camera.x > 0 && camera.y > 0);
         Do("swipe down", "wait 0.3");
         Assert.Equal(-0.45f, Character.localPosition.y, 3);
+        Assert.True(PlayerMovement.PlayerPrefabSt.Animator.GetBool(PlayerMovement.BottomBoolHash));
     }
 
     [Fact]
