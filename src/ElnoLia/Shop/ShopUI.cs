@@ -420,7 +420,7 @@ namespace ElnoLia.Shop
             int lng = SkinObjects.Length;
             SkinsArray = new CharSkinItem[lng];
 
-            int usedskin = PlayerPrefs.GetInt(Prefs.UsedSkin);
+            int usedskin = PlayerPrefsElite.GetInt(Prefs.UsedSkin);
             for (int i = 0; i < lng; i++)
             {
                 var skinik = GameObject.Instantiate(SkinPrefab.gameObject);
@@ -474,7 +474,7 @@ namespace ElnoLia.Shop
             if (state == SkinState.Used)
             {
                 UsedSkin = skin;
-                PlayerPrefs.SetInt(Prefs.UsedSkin, skin.SkinId);
+                PlayerPrefsElite.SetInt(Prefs.UsedSkin, skin.SkinId);
 
                 skin.ButtonText.text = "Used";
                 skin.Button.targetGraphic.color = Colors[0];
