@@ -2,7 +2,6 @@
 // are copied, [Serializable] plain classes and arrays deeply, and a reference to an object inside the copied
 // hierarchy points at its copy; the other fields keep their initial values, as in Unity.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -83,12 +82,6 @@ namespace UnityEngine
                 Array source = (Array)value;
                 Array copy = Array.CreateInstance(type.GetElementType(), source.Length);
                 for (int i = 0; i < source.Length; i++) copy.SetValue(CopyValue(source.GetValue(i), map), i);
-                return copy;
-            }
-            if (value is IList list && type.IsGenericType)
-            {
-                IList copy = (IList)Activator.CreateInstance(type);
-                foreach (object item in list) copy.Add(CopyValue(item, map));
                 return copy;
             }
             if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type != typeof(string))
