@@ -13,6 +13,9 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
+        // Only an enabled collider on an active object in the scene touches others.
+        internal bool live { get { return enabled && gameObject.inScene && gameObject.activeInHierarchy; } }
+
         internal virtual Bounds worldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
@@ -28,8 +31,7 @@ namespace UnityEngine
     {
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
-            return Engine.colliders.Where(c => c.enabled && c.gameObject.inScene && c.gameObject.activeInHierarchy
-                && (layerMask & (1 << c.gameObject.layer)) != 0 && Distance(c.worldBounds, position) <= radius).ToArray();
+            return Engine.colliders.Where(c => c.live && (layerMask & (1 << c.gameObject.layer)) != 0 && Distance(c.worldBounds, position) <= radius).ToArray();
         }
 
         private static float Distance(Bounds b, Vector3 p)

@@ -26,18 +26,12 @@ namespace UnityEngine
 
         private static GameObject CopyObjects(GameObject source, Dictionary<object, object> map)
         {
-            GameObject copy = new GameObject(source.name);
+            Transform st = source.transform;
+            GameObject copy = new GameObject(source.name, st.GetType());
             copy.active = source.active;
             copy.layer = source.layer;
             map[source] = copy;
-            Transform st = source.transform, ct = copy.transform;
-            if (st is RectTransform)
-            {
-                ct = new RectTransform();
-                ct.gameObject = copy;
-                copy.components[0] = ct;
-                copy.transform = ct;
-            }
+            Transform ct = copy.transform;
             ct.localPosition = st.localPosition;
             ct.localRotation = st.localRotation;
             map[st] = ct;

@@ -310,7 +310,7 @@ namespace UnityEngine
 
         private static void Triggers()
         {
-            List<Collider> live = colliders.Where(c => c.enabled && c.gameObject.inScene && c.gameObject.activeInHierarchy).ToList();
+            List<Collider> live = colliders.Where(c => c.live).ToList();
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
             List<Tuple<Collider, Collider>> enters = new List<Tuple<Collider, Collider>>();
             for (int i = 0; i < live.Count; i++)

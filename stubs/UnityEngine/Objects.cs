@@ -88,7 +88,7 @@ namespace UnityEngine
         internal bool isPrefab;
         internal bool keepOnLoad;
         public int layer;
-        public Transform transform { get; internal set; }
+        public Transform transform { get; private set; }
 
         public GameObject(string name)
         {
@@ -103,6 +103,7 @@ namespace UnityEngine
         {
             foreach (Type type in components)
             {
+                if (type == typeof(Transform)) continue;
                 if (type == typeof(RectTransform))
                 {
                     this.components[0] = transform = new RectTransform();
