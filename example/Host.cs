@@ -1,7 +1,7 @@
 // The console host: does Unity's part on the engine stand-in. It registers the six scenes in build order,
 // each built in code with the objects and fields that the scripts use (art is a blank placeholder), opens
-// Menu, then reads one command a line: click NAME [N], swipe left|right|up|down, slide NAME VALUE,
-// wait SECONDS, show, quit.
+// Menu, then reads one command a line: click NAME [N] (flips a toggle where no button has that name),
+// swipe left|right|up|down, slide NAME VALUE, wait SECONDS, show, quit.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -51,8 +51,11 @@ public static class Host
         switch (w[0])
         {
             case "click":
-                Button button = Find<Button>(w[1], w.Length > 2 ? int.Parse(w[2]) : 1);
-                if (button == null || !button.interactable) Engine.Print("No button " + w[1] + " to press");
+                int n = w.Length > 2 ? int.Parse(w[2]) : 1;
+                Button button = Find<Button>(w[1], n);
+                Toggle toggle = button == null ? Find<Toggle>(w[1], n) : null;
+                if (toggle != null) toggle.isOn = !toggle.isOn;
+                else if (button == null || !button.interactable) Engine.Print("No button " + w[1] + " to press");
                 else button.onClick.Invoke();
                 Engine.Step();
                 break;
@@ -375,6 +378,9 @@ public static class Host
             return Engine.Prefab(model.gameObject);
         }).ToArray();
         skins.Colors = new[] { new Color(0, 1, 0), new Color(1, 1, 1), new Color(0.5f, 0.5f, 0.5f) };
+        Toggle skinsTab = Add<Toggle>("SkinsTab", canvas);
+        skinsTab.isOn = true;
+        skinsTab.onValueChanged.AddListener(shop.SkinsActive);
 
         BoostTab boosts = shop.BoostTab = new BoostTab();
         boosts.Panel = Add<VerticalLayoutGroup>("BoostPanel", canvas);

@@ -72,7 +72,24 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn;
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        [SerializeField]
+        private bool _isOn;
+
+        // A change fires onValueChanged with the new value, as in Unity.
+        public bool isOn
+        {
+            get { return _isOn; }
+            set
+            {
+                if (value == _isOn) return;
+                _isOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
 
     public class Slider : Selectable

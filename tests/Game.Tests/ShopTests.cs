@@ -30,6 +30,10 @@ public class ShopTests : GameTest
         Do("click SkinItem 1");
         Assert.Equal(100, Soft);
         Assert.Equal(0, PlayerPrefs.GetInt(Prefs.UsedSkin));
+        Animation used = Host.Find<Animation>("SkinModel0");
+        used.Stop();
+        Do("click SkinsTab");
+        Assert.True(used.isPlaying);
         Host.Open();
         Do("click Shop");
         Assert.Equal("Use", Text("SkinButtonText", 2));
