@@ -100,12 +100,13 @@ namespace ElnoLia
                 // Saved even when the game service is offline. Only the leaderboard submit waits
                 // for a connection.
                 PlayerPrefsElite.SetInt(Prefs.HighScore, score);
+            }
 
-                // Report HighScore
-                if(UM_GameServiceManager.Instance.ConnectionSate == UM_ConnectionState.CONNECTED)
-                {
-                    UM_GameServiceManager.Instance.SubmitScore(LeaderBoards.HighScore, score);
-                }
+            // Report HighScore. The saved record goes out with each connected run, so one set
+            // offline reaches the leaderboard with the next connected run.
+            if(UM_GameServiceManager.Instance.ConnectionSate == UM_ConnectionState.CONNECTED)
+            {
+                UM_GameServiceManager.Instance.SubmitScore(LeaderBoards.HighScore, PlayerPrefsElite.GetInt(Prefs.HighScore));
             }
 
             // Coins are added to the saved soft currency right away. softCurrency keeps the old
@@ -245,6 +246,7 @@ namespace ElnoLia
             if(state == UM_ConnectionState.CONNECTED && taskOpenLeaderBoard)
             {
                 UM_GameServiceManager.Instance.ShowLeaderBoardsUI();
+                taskOpenLeaderBoard = false;
             }
         }
 

@@ -259,6 +259,8 @@ public class RunTests : GameTest
         Do("click PlayAgain", "wait 0.1");
         Assert.Equal(Scenes.Game, Scene);
         Assert.True(old == null && Score != null);
+        Do("swipe left");
+        Assert.Single(Engine.SceneObjects.SelectMany(g => g.GetComponents<AudioSource>()), s => s.isPlaying && s.clip.name == Sounds.SwipeLR);
     }
 
     [Fact]

@@ -62,6 +62,11 @@ namespace ElnoLia.Player
             Instance = this;
         }
 
+        private void OnDestroy()
+        {
+            MiniGestureRecognizer.Swipe -= OnMove;
+        }
+
         private IEnumerator Start () {
 
             MiniGestureRecognizer.Swipe += OnMove;
@@ -306,10 +311,10 @@ namespace ElnoLia.Player
 
         private IEnumerator ChangeFOV(bool def)
         {
-            // When def is true, the lerp goes back to DefaultFOV over FOVChangeTime. When def is
-            // false, it goes to BoostFOV over FOVChangeBackTime.
+            // When def is true, the lerp goes back to DefaultFOV over FOVChangeBackTime. When def
+            // is false, it goes to BoostFOV over FOVChangeTime.
             float f = def ? DefaultFOV : BoostFOV;
-            float time = def ? FOVChangeTime : FOVChangeBackTime;
+            float time = def ? FOVChangeBackTime : FOVChangeTime;
             float t = 0;
             float temp = _camera.fieldOfView;
 

@@ -356,6 +356,7 @@ namespace ElnoLia.Shop
 
                 BoostPanels[i] = panel;
             }
+            IsFilled = true;
         }
 
         public void UpgradeBoost(int ind)
@@ -465,6 +466,7 @@ namespace ElnoLia.Shop
                 var skcompRes = SkinsArray[i];
                 skcompRes.Button.onClick.AddListener(() => SkinButtonsCallback(skcompRes.SkinId));
             }
+            IsFilled = true;
         }
 
         void ChangeSkinState(CharSkinItem skin, SkinState state)
