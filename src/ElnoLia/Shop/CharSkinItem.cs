@@ -42,7 +42,7 @@ namespace ElnoLia.Shop
         /// <summary>
         /// Hiding the price also left-aligns the button text so other labels can use it.
         /// </summary>
-        public void SetActivePrive(bool active)
+        public void SetActivePrice(bool active)
         {
             if (active)
             {

@@ -196,7 +196,7 @@ namespace ElnoLia.Shop
             }
         }
 
-        void OnDisabelIAP()
+        void OnDisableIAP()
         {
             UM_InAppPurchaseManager.OnBillingConnectFinishedAction -= OnBillingConnectFinishedAction;
 
@@ -269,9 +269,9 @@ namespace ElnoLia.Shop
 
         #endregion
 
-        public void PlayButtonSound(bool tr = true)
+        public void PlayButtonSound(bool play = true)
         {
-            if (tr) SoundManager.PlaySound(Sounds.Buttons);
+            if (play) SoundManager.PlaySound(Sounds.Buttons);
         }
 
         public static void PlayButtonSoundSt()
@@ -281,7 +281,7 @@ namespace ElnoLia.Shop
 
         void OnDisable()
         {
-            OnDisabelIAP();
+            OnDisableIAP();
             removeChartBoostCallbacks();
         }
     }
@@ -418,19 +418,19 @@ namespace ElnoLia.Shop
 
         public void FillGrid()
         {
-            int lng = SkinObjects.Length;
-            SkinsArray = new CharSkinItem[lng];
+            int count = SkinObjects.Length;
+            SkinsArray = new CharSkinItem[count];
 
-            int usedskin = PlayerPrefsElite.GetInt(Prefs.UsedSkin);
-            for (int i = 0; i < lng; i++)
+            int usedSkinId = PlayerPrefsElite.GetInt(Prefs.UsedSkin);
+            for (int i = 0; i < count; i++)
             {
-                var skinik = GameObject.Instantiate(SkinPrefab.gameObject);
-                skinik.transform.SetParent(GridLayout.transform, false);
+                var itemObject = GameObject.Instantiate(SkinPrefab.gameObject);
+                itemObject.transform.SetParent(GridLayout.transform, false);
 
-                SkinsArray[i] = skinik.GetComponent<CharSkinItem>();
+                SkinsArray[i] = itemObject.GetComponent<CharSkinItem>();
 
                 var obj = GameObject.Instantiate(SkinObjects[i]);
-                obj.transform.SetParent(skinik.transform, false);
+                obj.transform.SetParent(itemObject.transform, false);
 
                 var comp = obj.GetComponent<CharSkinItem>();
                 SkinsArray[i].SetPrice(comp);
@@ -442,14 +442,14 @@ namespace ElnoLia.Shop
                 SkinsArray[i].State = (SkinState)((state == 0) ? (int)SkinState.NotReady : state);
 
 
-                if (usedskin == SkinsArray[i].SkinId)
+                if (usedSkinId == SkinsArray[i].SkinId)
                 {
                     UsedSkin = SkinsArray[i];
 
                     SkinsArray[i].ButtonText.text = "Used";
                     SkinsArray[i].Button.targetGraphic.color = Colors[0];
 
-                    SkinsArray[i].SetActivePrive(false);
+                    SkinsArray[i].SetActivePrice(false);
 
                     SkinsArray[i].SkinAnim.Play();
                 }
@@ -458,13 +458,13 @@ namespace ElnoLia.Shop
                     if (state == (int)SkinState.Ready)
                         SkinsArray[i].ButtonText.text = "Use";
 
-                    SkinsArray[i].SetActivePrive(!(state == (int)SkinState.Ready));
+                    SkinsArray[i].SetActivePrice(!(state == (int)SkinState.Ready));
 
                     SkinsArray[i].Button.targetGraphic.color = (state == (int)SkinState.Ready) ? Colors[1] : Colors[2];
                 }
 
-                var skcompRes = SkinsArray[i];
-                skcompRes.Button.onClick.AddListener(() => SkinButtonsCallback(skcompRes.SkinId));
+                var item = SkinsArray[i];
+                item.Button.onClick.AddListener(() => SkinButtonsCallback(item.SkinId));
             }
             IsFilled = true;
         }
@@ -481,7 +481,7 @@ namespace ElnoLia.Shop
                 skin.ButtonText.text = "Used";
                 skin.Button.targetGraphic.color = Colors[0];
 
-                skin.SetActivePrive(false);
+                skin.SetActivePrice(false);
 
                 skin.SkinAnim.Play();
             }
@@ -492,7 +492,7 @@ namespace ElnoLia.Shop
                 if (state == SkinState.Ready)
                     skin.ButtonText.text = "Use";
 
-                skin.SetActivePrive(!(state == SkinState.Ready));
+                skin.SetActivePrice(!(state == SkinState.Ready));
 
                 skin.Button.targetGraphic.color = (state == SkinState.Ready) ? Colors[1] : Colors[2];
             }
