@@ -32,15 +32,15 @@ public class PressMeWindow : MonoBehaviour
 
 	private void Start()
 	{
-		PositonNameitem _p;
-		int _c = Names.Length;
-		for (int kkk = 0; kkk < 4; kkk++)
+		PositonNameitem item;
+		int count = Names.Length;
+		for (int i = 0; i < 4; i++)
 		{
-			_p = Instantiate(NamePositionPrefab).GetComponent<PositonNameitem>();
-			_p.transform.SetParent(NamesParent, false);
-			_p.NameText.text = Names[Random.Range(0,_c)];
-			_p.PositionText.text = Positions[Random.Range(0,_c)];
-			_p.link = LInLinks[Random.Range(0,_c)];
+			item = Instantiate(NamePositionPrefab).GetComponent<PositonNameitem>();
+			item.transform.SetParent(NamesParent, false);
+			item.NameText.text = Names[Random.Range(0,count)];
+			item.PositionText.text = Positions[Random.Range(0,count)];
+			item.link = LInLinks[Random.Range(0,count)];
 		}
 	}
 
@@ -50,13 +50,12 @@ public class PressMeWindow : MonoBehaviour
         UM_ShareUtility.FacebookShare("I like ElnoLia! " + Links.GooglePlay);
 
         // report to analytics
-        string _key = "Share";
         Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         parameters.Add ("method", "fb");
         // Location 0 marks sharing from the menu window. The result screen uses 1.
         parameters.Add ("location", 0);
-        Analytics.CustomEvent (_key, parameters);
+        Analytics.CustomEvent ("Share", parameters);
     }
     public void ShareTwitter()
     {
@@ -64,12 +63,11 @@ public class PressMeWindow : MonoBehaviour
         UM_ShareUtility.TwitterShare("I like ElnoLia! " + Links.GooglePlay);
 
         // report to analytics
-        string _key = "Share";
         Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         parameters.Add ("method", "twitter");
         parameters.Add ("location", 0);
-        Analytics.CustomEvent (_key, parameters);
+        Analytics.CustomEvent ("Share", parameters);
     }
 
     public void RateApp()
@@ -78,12 +76,11 @@ public class PressMeWindow : MonoBehaviour
         Application.OpenURL(Links.GooglePlayApp);
 
         // report to analytics
-        string _key = "Share";
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         
         parameters.Add ("method", "rateapp");
         parameters.Add ("location", 0);
-        Analytics.CustomEvent (_key, parameters);
+        Analytics.CustomEvent ("Share", parameters);
     }
 
     public void PlayButtonSound()

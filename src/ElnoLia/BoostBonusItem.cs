@@ -51,10 +51,10 @@ namespace ElnoLia
                 BuyButton.SetActive( false );
                 SelectButton.gameObject.SetActive( true );
 
-                int currentSkin = PlayerPrefsElite.GetInt( Prefs.BoostBUsed );
+                int usedBonus = PlayerPrefsElite.GetInt( Prefs.BoostBUsed );
                 // Showing the saved selection also calls SetSelectedButton, which writes the same
                 // value back and records this item as SelectedItem.
-                if (currentSkin == (int)Type)
+                if (usedBonus == (int)Type)
                 {
                     SetSelectedButton();
                 }
@@ -121,7 +121,6 @@ namespace ElnoLia
                 }
                 SetSelectedButton();
 
-                string eventName = "BuyBoostBonus";
                 Dictionary<string, object> data = new Dictionary<string, object>();
                 data.Add( "bonusid", (int) Type );
                 data.Add( "price", price );
@@ -129,7 +128,7 @@ namespace ElnoLia
                 // the price.
                 data.Add( "pearls", PlayerPrefsElite.GetInt( Prefs.SoftCurrency ) );
 
-                Analytics.CustomEvent( eventName, data );
+                Analytics.CustomEvent( "BuyBoostBonus", data );
             }
         }
     }

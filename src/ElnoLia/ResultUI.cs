@@ -34,10 +34,10 @@ namespace ElnoLia
 
         private int score;
         private int coins;
-        private bool hs;
+        private bool newHighScore;
 
         private float t;
-        private int score_temp;
+        private int scoreBeforeCoins;
 
         public float CountingSpeed = 2f;
 
@@ -70,7 +70,7 @@ namespace ElnoLia
         /// </summary>
         public void ShowResult ()
         {
-            hs = false;
+            newHighScore = false;
             if (ScoreManager.Instance == null) return;
             softCurrency = PlayerPrefsElite.GetInt(Prefs.SoftCurrency);
             HardCurrencyText.text = PlayerPrefsElite.GetInt(Prefs.HardCurrency).ToString();
@@ -78,10 +78,10 @@ namespace ElnoLia
 
             UIPanel.SetActive(true);
 
-            // The shown score is the run score plus one point per coin. score_temp keeps the value
-            // before coins so Counting can animate the coin part.
+            // The shown score is the run score plus one point per coin. scoreBeforeCoins keeps the
+            // value before coins so Counting can animate the coin part.
             score = (int)ScoreManager.Instance.Score;
-            score_temp = score;
+            scoreBeforeCoins = score;
             coins = ScoreManager.Instance.Coins;
             score += coins;
 
@@ -91,8 +91,8 @@ namespace ElnoLia
 
             // Read before the SetInt below. Comparing after the write would never find a new
             // record.
-            hs = PlayerPrefsElite.GetInt(Prefs.HighScore) < score;
-            if(hs)
+            newHighScore = PlayerPrefsElite.GetInt(Prefs.HighScore) < score;
+            if(newHighScore)
             {
                 NewRecord.SetActive(true);
                 SoundManager.PlaySound(Sounds.NewRecord, true, false);
@@ -114,23 +114,22 @@ namespace ElnoLia
             PlayerPrefsElite.SetInt(Prefs.SoftCurrency, softCurrency + coins);
 
             // Runs after the saves, so the animation only shows values that are already stored.
-            StartCoroutine(Counting(hs));
+            StartCoroutine(Counting(newHighScore));
 
             SetStats();
 
             // Report to analytics
-            string _key = "GameOver";
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             
-            parameters.Add("coins", (int)coins);
-            parameters.Add("score", (int)score);
+            parameters.Add("coins", coins);
+            parameters.Add("score", score);
             parameters.Add("distance", (int)ScoreManager.Instance.distance);
             parameters.Add("paidsafe", GameUI.instance.GetSafeMeCount(true));
             parameters.Add("videosafe", GameUI.instance.GetSafeMeCount(false));
             parameters.Add("headstart", HeadStartUI.UsedHeadStart);
             parameters.Add("usedSkin", PlayerPrefsElite.GetInt(Prefs.UsedSkin));
 
-            Analytics.CustomEvent(_key, parameters);
+            Analytics.CustomEvent("GameOver", parameters);
             
         }
 
@@ -142,21 +141,21 @@ namespace ElnoLia
         private void SetStats()
         {
             // Total STARS
-            int _coins = PlayerPrefsElite.GetInt (Prefs.TotalCoins);
-            _coins += coins;
-            PlayerPrefsElite.SetInt (Prefs.TotalCoins, _coins);
+            int totalCoins = PlayerPrefsElite.GetInt (Prefs.TotalCoins);
+            totalCoins += coins;
+            PlayerPrefsElite.SetInt (Prefs.TotalCoins, totalCoins);
             // Report coins
             if(UM_GameServiceManager.Instance.ConnectionSate == UM_ConnectionState.CONNECTED)
             {
-                UM_GameServiceManager.Instance.SubmitScore(LeaderBoards.TotalCoins, _coins);
+                UM_GameServiceManager.Instance.SubmitScore(LeaderBoards.TotalCoins, totalCoins);
             }
             // Total DISTANCE
-            int _dist = PlayerPrefsElite.GetInt (Prefs.TotalDistance);
-            PlayerPrefsElite.SetInt (Prefs.TotalDistance, _dist + (int)ScoreManager.Instance.distance);
+            int totalDistance = PlayerPrefsElite.GetInt (Prefs.TotalDistance);
+            PlayerPrefsElite.SetInt (Prefs.TotalDistance, totalDistance + (int)ScoreManager.Instance.distance);
             // Report distance
             if(UM_GameServiceManager.Instance.ConnectionSate == UM_ConnectionState.CONNECTED)
             {
-                UM_GameServiceManager.Instance.SubmitScore(LeaderBoards.TotalDistance, _dist + (int)ScoreManager.Instance.distance);
+                UM_GameServiceManager.Instance.SubmitScore(LeaderBoards.TotalDistance, totalDistance + (int)ScoreManager.Instance.distance);
             }
             // LONGEST RIDE
             if(PlayerPrefsElite.GetInt(Prefs.LongestRide) < (int)ScoreManager.Instance.distance)
@@ -170,7 +169,7 @@ namespace ElnoLia
         /// Counts score, coins and currency up from their old to their new values over 1 /
         /// CountingSpeed seconds, after a 1 s pause. With CountingSpeed 2 that is 0.5 s.
         /// </summary>
-        private IEnumerator Counting(bool hsc)
+        private IEnumerator Counting(bool newRecord)
         {
             yield return new WaitForSeconds(1f);
             while (t <= 1f)
@@ -179,15 +178,15 @@ namespace ElnoLia
 
                 SoundManager.PlaySound(Sounds.Counting, true);
 
-                CurrentScore.text = Mathf.Lerp((float)score_temp, (float)(score_temp + coins), t).ToString("N0");
-                CurrentCoins.text = Mathf.Lerp(0f, (float)coins, t).ToString("N0");
-                SoftCurrencyText.text = Mathf.Lerp((float)softCurrency, (float)(softCurrency + coins), t).ToString("N0");
+                CurrentScore.text = Mathf.Lerp(scoreBeforeCoins, scoreBeforeCoins + coins, t).ToString("N0");
+                CurrentCoins.text = Mathf.Lerp(0f, coins, t).ToString("N0");
+                SoftCurrencyText.text = Mathf.Lerp(softCurrency, softCurrency + coins, t).ToString("N0");
                 yield return null;
             }
 
             // On a record the high score label copies the final animated score so the two labels
             // match.
-            if(hsc)
+            if(newRecord)
             {
                 CurrentHighscore.text = CurrentScore.text;
             }
@@ -201,12 +200,11 @@ namespace ElnoLia
             UM_ShareUtility.FacebookShare ("I got " + score + " scores in ElnoLia! https://play.google.com/store/apps/details?id=com.zalvatec.elnolia");
 
             // report to analytics
-            string _key = "Share";
             Dictionary<string, object> parameters = new Dictionary<string, object>();
 
             parameters.Add ("method", "fb");
             parameters.Add ("location", 1);
-            Analytics.CustomEvent (_key, parameters);
+            Analytics.CustomEvent ("Share", parameters);
         }
 
         #endregion share
@@ -220,11 +218,10 @@ namespace ElnoLia
         public void ShowLeaderBoard()
         {
             // Report to analytics
-            string _key = "ShowLB";
             Dictionary<string, object> parameters = new Dictionary<string, object>();
 
             parameters.Add ("location", 1);
-            Analytics.CustomEvent(_key, parameters);
+            Analytics.CustomEvent("ShowLB", parameters);
 
             if(UM_GameServiceManager.Instance.ConnectionSate == UM_ConnectionState.CONNECTED)
             {
