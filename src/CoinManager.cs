@@ -48,7 +48,7 @@ public class CoinManager : MonoBehaviour
 
             if (_counter != _coinsBeforeFactor[_currentFactor - 1])
             {
-                CoinFactorRadial.fillAmount = ((float)_counter) / ((float)_coinsBeforeFactor[_currentFactor - 1]);
+                CoinFactorRadial.fillAmount = ((float)_counter) / _coinsBeforeFactor[_currentFactor - 1];
             }
             else
             {

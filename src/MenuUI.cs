@@ -91,16 +91,16 @@ public class MenuUI : MonoBehaviour
         UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
     }
 
-    private Coroutine _loadScemeCoroutine;
+    private Coroutine _loadSceneCoroutine;
     /// <summary>
     /// The guard keeps repeated taps from starting a second load.
     /// </summary>
     public void StartGame()
     {
-        if(_loadScemeCoroutine==null)
+        if(_loadSceneCoroutine==null)
         {
             SoundManager.PlaySound(Sounds.StartButton);
-            _loadScemeCoroutine = StartCoroutine(LoadScene());
+            _loadSceneCoroutine = StartCoroutine(LoadScene());
             foreach (Animation item in FadeOutAnimations)
             {
                 item.Play();

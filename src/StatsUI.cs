@@ -18,20 +18,20 @@ public class StatsUI : MonoBehaviour {
     {
         Analytics.CustomEvent("VisitStats", null);
 
-        int highscore = PlayerPrefsElite.GetInt(Prefs.HighScore);
-        HihgScoreText.text = highscore.ToString() + " points";
+        int value = PlayerPrefsElite.GetInt(Prefs.HighScore);
+        HihgScoreText.text = value.ToString() + " points";
 
-        highscore = PlayerPrefsElite.GetInt(Prefs.LongestRide);
-        LongRideText.text = highscore.ToString() + " km";
+        value = PlayerPrefsElite.GetInt(Prefs.LongestRide);
+        LongRideText.text = value.ToString() + " km";
 
-        highscore = PlayerPrefsElite.GetInt(Prefs.TotalDeath);
-        TotalDeathText.text = highscore.ToString();
+        value = PlayerPrefsElite.GetInt(Prefs.TotalDeath);
+        TotalDeathText.text = value.ToString();
 
-        highscore = PlayerPrefsElite.GetInt(Prefs.TotalDistance);
-        TotalDistanceText.text = highscore.ToString() + " km";
+        value = PlayerPrefsElite.GetInt(Prefs.TotalDistance);
+        TotalDistanceText.text = value.ToString() + " km";
 
-        highscore = PlayerPrefsElite.GetInt(Prefs.TotalCoins);
-        TotalCoinsText.text = highscore.ToString();
+        value = PlayerPrefsElite.GetInt(Prefs.TotalCoins);
+        TotalCoinsText.text = value.ToString();
     }
 
     public void SwitchMenu()

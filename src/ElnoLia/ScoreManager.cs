@@ -95,7 +95,7 @@ namespace ElnoLia
             CoinsText.text = "0";
             DiamondText.text = PlayerPrefsElite.GetInt (Prefs.HardCurrency).ToString ();
             InitPowerUpTimers ();
-            InitPowerBouns ();
+            InitPowerBonus ();
         }
 
         void Start()
@@ -258,7 +258,7 @@ namespace ElnoLia
         /// The bonus type comes from prefs and is clamped to 0..3, so it also indexes the bonus
         /// sprite and value arrays. Those arrays need 4 entries.
         /// </summary>
-        private void InitPowerBouns ()
+        private void InitPowerBonus ()
         {
             PowerUpBonusRadial.fillAmount = 0f;
             UseBonus = Mathf.Clamp (PlayerPrefsElite.GetInt (Prefs.BoostBUsed), 0, 3);
@@ -272,22 +272,22 @@ namespace ElnoLia
         private void BonusProgress ()
         {
             currentProgressBonus++;
-            float _f = (float)currentProgressBonus/(float)PowerUpBonusValues[UseBonus];
+            float _f = (float)currentProgressBonus/PowerUpBonusValues[UseBonus];
             if(_f <= 1f)
             {
                 PowerUpBonusRadial.fillAmount = _f;
             }
             else
             {
-                switch(UseBonus)
+                switch((BoostBonusEnum)UseBonus)
                 {
-                    case 0:
+                    case BoostBonusEnum.Shield:
                         PlayerMovement.SetActiveShield(true);
                         break;
-                    case 1:
+                    case BoostBonusEnum.Boost:
                         PlayerMovement.Instance.BoostPower();
                         break;
-                    case 2:
+                    case BoostBonusEnum.Turbo:
                         PlayerMovement.Instance.TurboPower();
                         break;
                 }
@@ -443,8 +443,7 @@ namespace ElnoLia
         public static void AddAdditionalScore (ScoreItem item)
         {
             if (Instance != null) {
-                float s = 1f;
-                Instance.Score += s;
+                Instance.Score += 1f;
             }
         }
 

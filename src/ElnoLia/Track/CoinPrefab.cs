@@ -8,7 +8,7 @@ namespace ElnoLia.Track
 
         public float MovementSpeed = 4f;
         private Transform thisTransform;
-        private Collider collider1;
+        private Collider coinCollider;
         private Vector3 initialPosition;
         private Coroutine MoveCoroutine;
 
@@ -17,11 +17,11 @@ namespace ElnoLia.Track
             thisTransform = transform;
             // The collider is taken from the first child, so coin prefabs need the collider child
             // at index 0.
-            collider1 = transform.GetChild(0).GetComponent<Collider>();
+            coinCollider = transform.GetChild(0).GetComponent<Collider>();
         }
         private void OnEnable()
         {
-            collider1.enabled = true;
+            coinCollider.enabled = true;
             // Pooled coins are re-enabled with the flight state cleared, so Collect can run again.
             MoveCoroutine = null;
         }
