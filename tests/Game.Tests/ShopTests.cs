@@ -115,9 +115,9 @@ public class ShopTests : GameTest
     public void PaidPurchasesCreditTheirAmounts()
     {
         OpenShop(0);
-        UM_InAppPurchaseManager.Instance.AnswerPaid(Purchases.Daimonds1);
+        UM_InAppPurchaseManager.Instance.AnswerPaid(Purchases.Diamonds1);
         Assert.Equal(10, Hard);
-        UM_InAppPurchaseManager.Instance.AnswerPaid(Purchases.Daimonds2);
+        UM_InAppPurchaseManager.Instance.AnswerPaid(Purchases.Diamonds2);
         Assert.Equal(40, Hard);
         UM_InAppPurchaseManager.Instance.AnswerPaid(Purchases.Pearl1);
         Assert.Equal(5000, Soft);

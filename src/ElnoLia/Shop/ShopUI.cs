@@ -169,12 +169,12 @@ namespace ElnoLia.Shop
         {
             if (result.isSuccess)
             {
-                if (result.product.id == Purchases.Daimonds1)
+                if (result.product.id == Purchases.Diamonds1)
                 {
                     TakeYourMoneyPopup.Show(transform, CurrencyType.Diamonds, 10);
                     Analytics.Transaction(result.product.id, new decimal(0.9), "USD");
                 }
-                else if (result.product.id == Purchases.Daimonds2)
+                else if (result.product.id == Purchases.Diamonds2)
                 {
                     TakeYourMoneyPopup.Show(transform, CurrencyType.Diamonds, 30);
                     Analytics.Transaction(result.product.id, new decimal(1.9), "USD");
@@ -208,7 +208,7 @@ namespace ElnoLia.Shop
             PlayButtonSound();
 
             if (SA_Singleton<UM_InAppPurchaseManager>.Instance.IsInited)
-                SA_Singleton<UM_InAppPurchaseManager>.Instance.Purchase(Purchases.Daimonds1);
+                SA_Singleton<UM_InAppPurchaseManager>.Instance.Purchase(Purchases.Diamonds1);
             else
                 SA_Singleton<UM_InAppPurchaseManager>.Instance.Init();
         }
@@ -218,7 +218,7 @@ namespace ElnoLia.Shop
             PlayButtonSound();
 
             if (SA_Singleton<UM_InAppPurchaseManager>.Instance.IsInited)
-                SA_Singleton<UM_InAppPurchaseManager>.Instance.Purchase(Purchases.Daimonds2);
+                SA_Singleton<UM_InAppPurchaseManager>.Instance.Purchase(Purchases.Diamonds2);
             else
                 SA_Singleton<UM_InAppPurchaseManager>.Instance.Init();
         }

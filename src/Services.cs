@@ -33,8 +33,8 @@ public static class Achievments
 /// </summary>
 public static class Purchases
 {
-    public static readonly string Daimonds1 = "Daimonds1";
-    public static readonly string Daimonds2 = "Daimonds2"; 
+    public static readonly string Diamonds1 = "Daimonds1";
+    public static readonly string Diamonds2 = "Daimonds2"; 
 
     public static readonly string Pearl1 = "Pearl1";
     public static readonly string Pearl2 = "Pearl2";
