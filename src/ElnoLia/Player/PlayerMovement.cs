@@ -178,7 +178,7 @@ namespace ElnoLia.Player
                 // camera rotation, so the result is checked before it is applied.
                 if (!float.IsNaN(lerp.x))
                 {
-                    CameraTransform.rotation = Quaternion.Lerp(CameraTransform.rotation, newRotation, timeCameraRot);
+                    CameraTransform.rotation = lerp;
                 }
             }
             Quaternion q = Quaternion.identity;

@@ -174,24 +174,23 @@ namespace ElnoLia.Track
             }
             if (TrackPart.IsMoving)
             {
-                TrackPart[] tracks = currentTracks;
                 // Every live piece moves back by the same distance per frame: at Speed 5 and 0.02
                 // s that is 0.1 units.
                 var dist = Vector3.back * Time.deltaTime * TrackPart.Speed;
-                for (int i = 0; i < tracks.Length; i++)
+                for (int i = 0; i < currentTracks.Length; i++)
                 {
-                    if (tracks[i] != null)
+                    if (currentTracks[i] != null)
                     {
                         // Clearing the slot frees it for the piece that DisableTrack requests
                         // through OnDisableTrack.
-                        if (tracks[i].OutOfPosition)
+                        if (currentTracks[i].OutOfPosition)
                         {
-                            tracks[i].DisableTrack();
+                            currentTracks[i].DisableTrack();
                             currentTracks[i] = null;
                         }
                         else
                         {
-                            tracks[i].ThisTransform.Translate(dist);
+                            currentTracks[i].ThisTransform.Translate(dist);
                         }
                     }
                 }
