@@ -6,7 +6,7 @@ using VacuumShaders.CurvedWorld;
 using Xunit;
 
 /// <summary>
-/// The rules that the run's jobs rest on, each taken through its branches.
+/// The rules the run rests on, each taken through its branches.
 /// </summary>
 public class RuleTests : GameTest
 {
